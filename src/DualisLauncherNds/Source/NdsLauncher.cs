@@ -35,7 +35,7 @@ namespace NdsLauncher
                     isLoaded = true;
                     
                     string EmulatorPath = Environment.GetEnvironmentVariable("PAPATH") + "/Emulators/";
-                    string FileToLoad = (files[i].FullName);
+                    string FileToLoad = files[i].FullName;
                     
                     if (emu.ToLower() == "no$gba")
                     {
